@@ -1,0 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+using Melrinix.X.Common.Core.Dtos;
+using Melrinix.X.Common.Core.Exceptions;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using ProjectGimli.Catalog.Pricing.Data;
+using ProjectGimli.Catalog.Pricing.Entities;
+using ProjectGimli.Catalog.Pricing.Exceptions;
+using X.PagedList;
+
+
+
+namespace ProjectGimli.XAdapter.Pricing.Data;
+
+public class PriceRepository : CRUDRepository<Price>, IPriceRepository
+{
+	public PriceRepository(XDbContext xDbContext) : base(xDbContext)
+	{
+	}
+}

@@ -1,0 +1,91 @@
+using Microsoft.EntityFrameworkCore;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using ProjectGimli.Catalog.Items.Data;
+using ProjectGimli.Catalog.Items.Dtos;
+using ProjectGimli.Catalog.Items.Entities;
+namespace ProjectGimli.XAdapter.Catalog.Items.Data;
+public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<CatalogItem>(xDbContext),
+                                                            ICatalogItemRepository
+{
+    async Task<CatalogItemResponse[]> ICatalogItemRepository.GetAsync<TQuery>(TQuery query,
+                                                                               CancellationToken cancellationToken)
+    {
+        var q = base.GetQueryable()
+                                .Include(x => x.Prices)
+                                .ThenInclude(p => p.Discounts)
+                                .ThenInclude(dd => dd.Conditions)
+                                .SelectMany(x => x.Prices.DefaultIfEmpty(), (ci, p) => new
+                                {
+                                    Item = ci,
+                                    Price = p,
+                                })
+                                .SelectMany(x => x.Price.Discounts.DefaultIfEmpty(), (x, dp) => new
+                                {
+                                    x.Item,
+                                    x.Price,
+                                    Discount = dp,
+                                })
+                                .SelectMany(x => x.Discount.Conditions.DefaultIfEmpty(), (x, v) => new
+                                {
+                                    x.Item,
+                                    x.Price,
+                                    x.Discount,
+                                    DiscountCondition = v
+                                });
+        var rows = await q.ToArrayAsync(cancellationToken);
+        var q1 = rows.GroupBy(x => x.Item.Id).Select(x => new CatalogItemResponse
+        {
+            BusinessId = x.First().Item.BusinessId,
+            CombinationId = x.First().Item.CombinationId,
+            Description = x.First().Item.Description,
+            Id = x.Key,
+            Images = x.First().Item.Images,
+            ItemId = x.First().Item.ItemId,
+            Name = x.First().Item.Name,
+            Prices = x.Where(x => x.Price != null)
+                           .Where(y => y.Price.CatalogItemId == x.First().Item.Id)
+                           .DistinctBy(y => y.Price.Id)
+                           .Select(y => new ProjectGimli.Catalog.Pricing.Dtos.PriceResponse
+                           {
+                               BusinessId = y.Price.BusinessId,
+                               CatalogItemId = y.Price.CatalogItemId,
+                               Id = y.Price.Id,
+                               IsDefault = y.Price.IsDefault,
+                               Name = y.Price.Name,
+                               Value = y.Price.Value,
+                               Currency = y.Price.Currency,
+                               Discounts = x.Where(x => x.Discount != null)
+                                           .Where(x => x.Discount.PriceId == y.Price.Id)
+                                           .DistinctBy(by => by.Discount.Id)
+                                           .Select(by => new ProjectGimli.Catalog.Pricing.Dtos.DiscountResponse
+                                           {
+                                               Id = by.Discount.Id,
+                                               Name = by.Discount.Name,
+                                               PriceId = by.Discount.PriceId,
+                                               Value = by.Discount.Value,
+                                               BusinessId = by.Discount.BusinessId,
+                                               EndsAt = by.Discount.EndsAt,
+                                               Percentage = by.Discount.Percentage,
+                                               StartsAt = by.Discount.StartsAt,
+                                               Conditions = x.Where(x => x.DiscountCondition != null)
+                                                             .Where(v => v.DiscountCondition.DiscountId == by.Discount.Id)
+                                                             .Select(z => new ProjectGimli.Catalog.Pricing.Dtos.DiscountConditionResponse
+                                                             {
+                                                                 Id = z.DiscountCondition.Id,
+                                                                 DiscountId = z.DiscountCondition.DiscountId,
+                                                                 Name = z.DiscountCondition.Name,
+                                                                 BusinessId = z.DiscountCondition.BusinessId,
+                                                                 Type = z.DiscountCondition.Type,
+                                                                 DecimalValue = z.DiscountCondition.DecimalValue,
+                                                                 StrValue = z.DiscountCondition.StrValue,
+                                                             })
+                                                             .ToArray()
+                                           })
+                                           .ToArray()
+                           })
+                           .ToArray()
+        }).ToArray();
+        return q1;
+    }
+}

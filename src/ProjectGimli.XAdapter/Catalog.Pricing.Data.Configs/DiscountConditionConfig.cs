@@ -1,0 +1,30 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using ProjectGimli.Catalog.Pricing.Entities;
+using ProjectGimli.Inventory.Warehouses.Entities;
+
+namespace ProjectGimli.XAdapter.Catalog.Pricing.Data.Configs;
+
+public class DiscountConditionConfig : IEntityTypeConfiguration<DiscountCondition>
+{
+    public void Configure(EntityTypeBuilder<DiscountCondition> builder)
+    {
+        builder.Property(x => x.Id)
+            .ValueGeneratedOnAdd()
+            .HasConversion(x => x.Value, x => DiscountConditionId.From(x))
+            .Metadata.SetBeforeSaveBehavior(PropertySaveBehavior.Ignore);
+
+        builder.Property(x => x.DiscountId)
+            .HasMaxLength(26)
+            .HasConversion(x => x.ToString(), x => DiscountId.From(Ulid.Parse(x)));
+
+        builder.HasIndex(x => x.BusinessId);
+        builder.HasIndex(x => x.DeletedAt);
+
+        builder.HasOne(x => x.Discount)
+            .WithMany()
+            .HasForeignKey(x => x.DiscountId)
+            .OnDelete(DeleteBehavior.Restrict);
+    }
+}
