@@ -1,6 +1,6 @@
 using Microsoft.EntityFrameworkCore;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Inventory.Items.Data;
 using ProjectGimli.Inventory.Items.Dtos;
 using ProjectGimli.Inventory.Items.Entities;

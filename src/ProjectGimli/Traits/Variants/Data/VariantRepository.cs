@@ -1,6 +1,6 @@
 using Microsoft.EntityFrameworkCore;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Common;
 using ProjectGimli.Traits.Variants.Data;
 using ProjectGimli.Traits.Variants.Dtos.Responses;

@@ -1,10 +1,8 @@
 using Microsoft.EntityFrameworkCore;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Catalog.Pricing.Data;
 using ProjectGimli.Catalog.Pricing.Entities;
-using ProjectGimli.Common.Categories.Data;
-using ProjectGimli.Common.Exceptions;
 using ProjectGimli.Inventory.Items.Entities;
 
 namespace ProjectGimli.XAdapter.Catalog.Pricing.Data;

@@ -1,7 +1,7 @@
 using Microsoft.EntityFrameworkCore;
-using Morabaa.X.Common.Core.Repositories;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter;
-using Morabaa.X.Common.Infrastructure.EFCoreAdapter.Repositories;
+using Melrinix.X.Common.Core.Repositories;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Inventory.Bookkeeping.Data;
 using ProjectGimli.Inventory.Bookkeeping.Dtos;
 using ProjectGimli.Inventory.Bookkeeping.Entities;

@@ -1,19 +1,15 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
-using Melrinix.X.Common.Core.Dtos;
-using Melrinix.X.Common.Core.Exceptions;
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Common;
 using ProjectGimli.Inventory.Items.Entities;
 using ProjectGimli.Traits.UnitOfMeasures.Data;
 using ProjectGimli.Traits.UnitOfMeasures.Entities;
-using ProjectGimli.Traits.UnitOfMeasures.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using X.PagedList;
 
 using System.Threading;
 using System.Threading.Tasks;

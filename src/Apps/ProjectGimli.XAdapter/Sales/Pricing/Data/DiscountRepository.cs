@@ -1,12 +1,8 @@
 using Microsoft.EntityFrameworkCore;
-using Melrinix.X.Common.Core.Dtos;
-using Melrinix.X.Common.Core.Exceptions;
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Catalog.Pricing.Data;
 using ProjectGimli.Catalog.Pricing.Entities;
-using ProjectGimli.Catalog.Pricing.Exceptions;
-using X.PagedList;
 
 
 

@@ -1,0 +1,5 @@
+namespace ProjectGimli.Catalog.Offers.Services;
+
+public class DefaultGivenQuantityCalculator : IGivenQuantityCalculator
+{
+}

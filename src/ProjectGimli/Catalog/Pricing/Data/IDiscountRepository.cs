@@ -1,0 +1,8 @@
+using Melrinix.X.Common.Core.Repositories;
+using ProjectGimli.Catalog.Pricing.Entities;
+
+namespace ProjectGimli.Catalog.Pricing.Data;
+
+public interface IDiscountRepository : ICRUDRepository<Discount>
+{
+}

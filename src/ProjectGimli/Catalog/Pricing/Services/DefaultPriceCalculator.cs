@@ -1,0 +1,5 @@
+namespace ProjectGimli.Catalog.Pricing.Services;
+
+public class DefaultPriceCalculator : IPriceCaluclator
+{
+}

@@ -1,0 +1,5 @@
+namespace ProjectGimli.Gateway.Items.AddItem;
+
+public interface IAddItemHandler
+{
+}

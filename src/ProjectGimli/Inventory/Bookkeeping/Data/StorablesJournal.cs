@@ -1,0 +1,5 @@
+namespace ProjectGimli.Inventory.Bookkeeping.Data;
+
+public class StorablesJournal : IStorablesJournal
+{
+}

@@ -1,0 +1,5 @@
+namespace ProjectGimli.Inventory.Items.Dtos;
+
+public interface IGetStorableItemsQuery
+{
+}

@@ -1,0 +1,8 @@
+namespace ProjectGimli.Inventory.Warehouses.Entities;
+
+public enum LocationType
+{
+    Physical,
+    Virtual,
+    Partner,
+}
