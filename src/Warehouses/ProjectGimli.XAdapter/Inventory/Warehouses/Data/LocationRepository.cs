@@ -91,6 +91,7 @@ namespace ProjectGimli.XAdapter.Inventory.Warehouses.Data
 
             var existingLocations = await XDbContext
                 .Set<Location>()
+                .AsNoTracking()
                 .Where(x => ids.Contains(x.Id))
                 .ToArrayAsync(cancellationToken);
 
