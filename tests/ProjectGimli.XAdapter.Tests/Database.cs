@@ -1,5 +1,7 @@
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
-using ProjectGimli.XAdapter;
+using ProjectGimli.Inventory.Warehouses.Data;
+using ProjectGimli.Inventory.Warehouses.Dtos;
+using ProjectGimli.Inventory.Warehouses.Entities;
 
 namespace ProjectGimli.XAdapter.Tests;
 
@@ -24,6 +26,19 @@ public sealed class Database
 
     /// <summary>A new scope, as one request of a host: its own XDbContext and repositories.</summary>
     public IServiceScope Scope() => Provider.CreateScope();
+
+    /// <summary>Stores a root location with a warehouse in it, through their repositories.</summary>
+    public async Task<Warehouse> AddWarehouseAsync(Guid businessId, string name)
+    {
+        using var scope = Scope();
+        var locations = scope.ServiceProvider.GetRequiredService<ILocationRepository>();
+        var location = await locations.AddAsync(new AddLocationRequest { BusinessId = businessId, Name = name, Type = LocationType.Physical });
+        var warehouses = scope.ServiceProvider.GetRequiredService<IWarehouseRepository>();
+        var warehouse = new Warehouse { Id = WarehouseId.From(Ulid.NewUlid()), BusinessId = businessId, Name = name, LocationId = location.Value!.Id };
+        await warehouses.AddAsync(warehouse);
+        await warehouses.SaveChangesAsync();
+        return warehouse;
+    }
 }
 
 [CollectionDefinition(nameof(Database))]

@@ -17,15 +17,15 @@ public class StorableItemRepository(XDbContext xDbContext)
     )
     {
         var queryResult = await base.GetQueryable()
-            .Select(x => new
+            .SelectMany(x => x.Quantities.DefaultIfEmpty(), (x, Quantity) => new
             {
                 x.ItemId,
                 x.CombinationId,
                 x.BusinessId,
                 x.Name,
                 x.Id,
-                x.Quantity,
-                x.Warehouse,
+                Quantity,
+                Quantity!.Warehouse,
             })
             .ToArrayAsync(cancellationToken);
 

@@ -1,5 +1,3 @@
-using ProjectGimli.Inventory.Warehouses.Entities;
-
 namespace ProjectGimli.Inventory.Items.Entities;
 
 public class StorableItem
@@ -16,7 +14,5 @@ public class StorableItem
 
     public DateTimeOffset? DeletedAt { get; set; }
 
-    public Quantity? Quantity { get; set; }
-
-    public Warehouse? Warehouse { get; set; }
+    public List<Quantity> Quantities { get; set; } = [];
 }

@@ -26,7 +26,7 @@ public class QuantitiyConfig : IEntityTypeConfiguration<Quantity>
 
         builder
             .HasOne(x => x.StorableItem)
-            .WithMany()
+            .WithMany(x => x.Quantities)
             .HasForeignKey(x => x.StorableItemId)
             .OnDelete(DeleteBehavior.Restrict);
 
