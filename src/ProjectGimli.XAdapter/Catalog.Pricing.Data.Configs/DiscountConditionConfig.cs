@@ -23,7 +23,7 @@ public class DiscountConditionConfig : IEntityTypeConfiguration<DiscountConditio
         builder.HasIndex(x => x.DeletedAt);
 
         builder.HasOne(x => x.Discount)
-            .WithMany()
+            .WithMany(x => x.Conditions)
             .HasForeignKey(x => x.DiscountId)
             .OnDelete(DeleteBehavior.Restrict);
     }

@@ -23,7 +23,7 @@ public class DiscountConfig : IEntityTypeConfiguration<Discount>
         builder.HasIndex(x => x.DeletedAt);
 
         builder.HasOne(x => x.Price)
-            .WithMany()
+            .WithMany(x => x.Discounts)
             .HasForeignKey(x => x.PriceId)
             .OnDelete(DeleteBehavior.Restrict);
     }

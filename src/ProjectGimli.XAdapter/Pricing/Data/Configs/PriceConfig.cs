@@ -23,7 +23,7 @@ namespace ProjectGimli.XAdapter.Pricing.Data.Configs
             builder.HasIndex(x => x.DeletedAt);
 
             builder.HasOne(x => x.CatalogItem)
-                   .WithMany()
+                   .WithMany(x => x.Prices)
                    .HasForeignKey(x => x.CatalogItemId)
                    .OnDelete(DeleteBehavior.Restrict);
         }

@@ -18,7 +18,7 @@ public class DiscountConditionConfig : IEntityTypeConfiguration<DiscountConditio
 		builder.HasIndex(x => x.BusinessId);
 		builder.HasIndex(x => x.DeletedAt);
 		builder.HasOne(x => x.Discount)
-			.WithMany()
+			.WithMany(x => x.Conditions)
 			.HasForeignKey(x => x.DiscountId)
 			.OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Restrict);
 	}

@@ -20,7 +20,7 @@ public class DiscountConfig : IEntityTypeConfiguration<Discount>
 		builder.HasIndex(x => x.DeletedAt);
 
 		builder.HasOne(x => x.Price)
-			.WithMany()
+			.WithMany(x => x.Discounts)
 			.HasForeignKey(x => x.PriceId)
 			.OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Restrict);
 	}
