@@ -77,11 +77,7 @@ public class VariantRepository(XDbContext xDbContext) : CRUDRepository<Variant>(
                 v => v.Id,
                 o => o.VariantId,
                 (v, options) => new { v, options })
-            .GroupJoin(
-                XDbContext.Set<Combination>(),
-                h => h.v.ItemId,
-                c => c.ItemId,
-                (h, combinations) => new VariantResponse
+            .Select(h => new VariantResponse
                 {
                     Id = h.v.Id,
                     ItemId = h.v.ItemId,
