@@ -4,7 +4,6 @@ using ProjectGimli.Catalog.Offers.Data;
 using ProjectGimli.Catalog.Offers.Entities;
 using ProjectGimli.Catalog.Pricing.Data;
 using ProjectGimli.Catalog.Pricing.Entities;
-using System.Linq.Expressions;
 using Melrinix.X.Common.Core.Repositories;
 
 namespace ProjectGimli.XAdapter.Tests;
@@ -77,31 +76,6 @@ public class CatalogTests(Database database)
         Assert.Empty(answer[bare.Id].Prices);
     }
 
-    private async Task RoundTripAsync<T>(Func<IServiceProvider, ICRUDRepository<T>> repositoryOf, T entity,
-        Expression<Func<T, bool>> isIt, Func<T, object?> field, Action<T> change) where T : class
-    {
-        using (var scope = database.Scope())
-            await AddAsync(repositoryOf(scope.ServiceProvider), entity);
-        using (var scope = database.Scope())
-        {
-            var repository = repositoryOf(scope.ServiceProvider);
-            var read = await repository.GetQueryable().SingleAsync(isIt);
-            Assert.Equal(field(entity), field(read));
-            change(read);
-            await repository.UpdateAsync(read);
-            await repository.SaveChangesAsync();
-        }
-        using (var scope = database.Scope())
-        {
-            var repository = repositoryOf(scope.ServiceProvider);
-            var read = await repository.GetQueryable().SingleAsync(isIt);
-            Assert.NotEqual(field(entity), field(read));
-            await repository.DeleteAsync(read);
-            await repository.SaveChangesAsync();
-            Assert.False(await repository.GetQueryable().AnyAsync(isIt));
-        }
-    }
-
     [Fact]
     public async Task Prices_discounts_conditions_and_quantity_offers_are_created_read_updated_and_deleted()
     {
@@ -116,13 +90,13 @@ public class CatalogTests(Database database)
         }
 
         var newPrice = PriceOf(item, "Wholesale", 4);
-        await RoundTripAsync(x => x.GetRequiredService<IPriceRepository>(), newPrice, x => x.Id == newPrice.Id, x => x.Value, x => x.Value = 3);
+        await database.RoundTripAsync(x => x.GetRequiredService<IPriceRepository>(), newPrice, x => x.Id == newPrice.Id, x => x.Value, x => x.Value = 3);
         var newDiscount = DiscountOf(price);
-        await RoundTripAsync(x => x.GetRequiredService<IDiscountRepository>(), newDiscount, x => x.Id == newDiscount.Id, x => x.Name, x => x.Name = "Winter");
+        await database.RoundTripAsync(x => x.GetRequiredService<IDiscountRepository>(), newDiscount, x => x.Id == newDiscount.Id, x => x.Name, x => x.Name = "Winter");
         var condition = ConditionOf(discount, "Code");
-        await RoundTripAsync(x => x.GetRequiredService<IDiscountConditionRepository>(), condition, x => x.Id == condition.Id, x => x.StrValue, x => x.StrValue = "y");
+        await database.RoundTripAsync(x => x.GetRequiredService<IDiscountConditionRepository>(), condition, x => x.Id == condition.Id, x => x.StrValue, x => x.StrValue = "y");
         Assert.True(condition.Id.Value > 0);
         var offer = new QuantityOffer { Id = QuantityOfferId.From(Ulid.NewUlid()), BusinessId = _businessId, CatalogItemId = item.Id };
-        await RoundTripAsync(x => x.GetRequiredService<IQuantityOfferRepository>(), offer, x => x.Id == offer.Id, x => x.CatalogItemId, x => x.CatalogItemId = other.Id);
+        await database.RoundTripAsync(x => x.GetRequiredService<IQuantityOfferRepository>(), offer, x => x.Id == offer.Id, x => x.CatalogItemId, x => x.CatalogItemId = other.Id);
     }
 }

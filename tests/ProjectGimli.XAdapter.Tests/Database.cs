@@ -1,3 +1,5 @@
+using System.Linq.Expressions;
+using Melrinix.X.Common.Core.Repositories;
 using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
 using ProjectGimli.Inventory.Warehouses.Data;
 using ProjectGimli.Inventory.Warehouses.Dtos;
@@ -26,6 +28,36 @@ public sealed class Database
 
     /// <summary>A new scope, as one request of a host: its own XDbContext and repositories.</summary>
     public IServiceScope Scope() => Provider.CreateScope();
+
+    /// <summary>Adds the entity, reads it back and changes one field, reads the change back, then deletes it, each in its own scope.</summary>
+    public async Task RoundTripAsync<T>(Func<IServiceProvider, ICRUDRepository<T>> repositoryOf, T entity,
+        Expression<Func<T, bool>> isIt, Func<T, object?> field, Action<T> change) where T : class
+    {
+        using (var scope = Scope())
+        {
+            var repository = repositoryOf(scope.ServiceProvider);
+            await repository.AddAsync(entity);
+            await repository.SaveChangesAsync();
+        }
+        using (var scope = Scope())
+        {
+            var repository = repositoryOf(scope.ServiceProvider);
+            var read = await repository.GetQueryable().SingleAsync(isIt);
+            Assert.Equal(field(entity), field(read));
+            change(read);
+            await repository.UpdateAsync(read);
+            await repository.SaveChangesAsync();
+        }
+        using (var scope = Scope())
+        {
+            var repository = repositoryOf(scope.ServiceProvider);
+            var read = await repository.GetQueryable().SingleAsync(isIt);
+            Assert.NotEqual(field(entity), field(read));
+            await repository.DeleteAsync(read);
+            await repository.SaveChangesAsync();
+            Assert.False(await repository.GetQueryable().AnyAsync(isIt));
+        }
+    }
 
     /// <summary>Stores a root location with a warehouse in it, through their repositories.</summary>
     public async Task<Warehouse> AddWarehouseAsync(Guid businessId, string name)

@@ -18,33 +18,8 @@ public class TraitTests(Database database)
     {
         var code = Ulid.NewUlid().ToString();
         var barcode = new Barcode { BusinessId = _businessId, Code = code, PrincipleId = "item" };
-        using (var scope = database.Scope())
-        {
-            var repository = scope.ServiceProvider.GetRequiredService<IBarcodeRepository>();
-            await repository.AddAsync(barcode);
-            await repository.SaveChangesAsync();
-        }
+        await database.RoundTripAsync(x => x.GetRequiredService<IBarcodeRepository>(), barcode, x => x.Code == code, x => x.PrincipleId, x => x.PrincipleId = "unit");
         Assert.True(barcode.Id.Value > 0);
-
-        using (var scope = database.Scope())
-        {
-            var repository = scope.ServiceProvider.GetRequiredService<IBarcodeRepository>();
-            var read = await repository.GetQueryable().SingleAsync(x => x.Code == code);
-            Assert.Equal((barcode.Id, "item"), (read.Id, read.PrincipleId));
-            read.PrincipleId = "unit";
-            await repository.UpdateAsync(read);
-            await repository.SaveChangesAsync();
-        }
-
-        using (var scope = database.Scope())
-        {
-            var repository = scope.ServiceProvider.GetRequiredService<IBarcodeRepository>();
-            var read = await repository.GetQueryable().SingleAsync(x => x.Code == code);
-            Assert.Equal("unit", read.PrincipleId);
-            await repository.DeleteAsync(read);
-            await repository.SaveChangesAsync();
-            Assert.False(await repository.GetQueryable().AnyAsync(x => x.Code == code));
-        }
     }
 
     [Fact]

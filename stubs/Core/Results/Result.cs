@@ -11,8 +11,6 @@ public class Result<T>
 
     public HttpStatusCode StatusCode { get; private init; }
 
-    public bool IsSuccess => Error == null;
-
     public static Result<T> Success(T value, HttpStatusCode statusCode = HttpStatusCode.OK)
         => new() { Value = value, StatusCode = statusCode };
 
