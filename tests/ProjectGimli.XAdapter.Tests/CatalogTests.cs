@@ -4,7 +4,6 @@ using ProjectGimli.Catalog.Offers.Data;
 using ProjectGimli.Catalog.Offers.Entities;
 using ProjectGimli.Catalog.Pricing.Data;
 using ProjectGimli.Catalog.Pricing.Entities;
-using Melrinix.X.Common.Core.Repositories;
 
 namespace ProjectGimli.XAdapter.Tests;
 
@@ -34,13 +33,6 @@ public class CatalogTests(Database database)
         BusinessId = _businessId, DiscountId = discount.Id, Name = type, Type = type, DecimalValue = 3, StrValue = "x",
     };
 
-    private static async Task AddAsync<T>(ICRUDRepository<T> repository, params T[] entities) where T : class
-    {
-        foreach (var entity in entities)
-            await repository.AddAsync(entity);
-        await repository.SaveChangesAsync();
-    }
-
     [Fact]
     public async Task GetAsync_answers_each_item_with_its_prices_each_price_with_its_discounts_and_conditions()
     {
@@ -52,10 +44,10 @@ public class CatalogTests(Database database)
         var conditions = new[] { ConditionOf(discount, "Code"), ConditionOf(discount, "MinQuantity") };
         using (var scope = database.Scope())
         {
-            await AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, bare);
-            await AddAsync(scope.ServiceProvider.GetRequiredService<IPriceRepository>(), retail, wholesale);
-            await AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountRepository>(), discount);
-            await AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountConditionRepository>(), conditions);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, bare);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IPriceRepository>(), retail, wholesale);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountRepository>(), discount);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountConditionRepository>(), conditions);
         }
 
         using var reader = database.Scope();
@@ -84,9 +76,9 @@ public class CatalogTests(Database database)
         var discount = DiscountOf(price);
         using (var scope = database.Scope())
         {
-            await AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, other);
-            await AddAsync(scope.ServiceProvider.GetRequiredService<IPriceRepository>(), price);
-            await AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountRepository>(), discount);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, other);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IPriceRepository>(), price);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountRepository>(), discount);
         }
 
         var newPrice = PriceOf(item, "Wholesale", 4);

@@ -29,16 +29,20 @@ public sealed class Database
     /// <summary>A new scope, as one request of a host: its own XDbContext and repositories.</summary>
     public IServiceScope Scope() => Provider.CreateScope();
 
+    /// <summary>Adds the entities through the repository and saves them.</summary>
+    public static async Task AddAsync<T>(ICRURepository<T> repository, params T[] entities) where T : class
+    {
+        foreach (var entity in entities)
+            await repository.AddAsync(entity);
+        await repository.SaveChangesAsync();
+    }
+
     /// <summary>Adds the entity, reads it back and changes one field, reads the change back, then deletes it, each in its own scope.</summary>
     public async Task RoundTripAsync<T>(Func<IServiceProvider, ICRUDRepository<T>> repositoryOf, T entity,
         Expression<Func<T, bool>> isIt, Func<T, object?> field, Action<T> change) where T : class
     {
         using (var scope = Scope())
-        {
-            var repository = repositoryOf(scope.ServiceProvider);
-            await repository.AddAsync(entity);
-            await repository.SaveChangesAsync();
-        }
+            await AddAsync(repositoryOf(scope.ServiceProvider), entity);
         using (var scope = Scope())
         {
             var repository = repositoryOf(scope.ServiceProvider);

@@ -32,12 +32,7 @@ public class TraitTests(Database database)
         };
         var (box, piece, pack, foreign) = (Unit(item, "box"), Unit(item, "piece"), Unit(other, "pack"), Unit(other, "crate", Guid.NewGuid()));
         using (var scope = database.Scope())
-        {
-            var repository = scope.ServiceProvider.GetRequiredService<IUnitOfMeasureRepository>();
-            foreach (var unit in new[] { box, piece, pack, foreign })
-                await repository.AddAsync(unit);
-            await repository.SaveChangesAsync();
-        }
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IUnitOfMeasureRepository>(), box, piece, pack, foreign);
 
         using (var scope = database.Scope())
         {
