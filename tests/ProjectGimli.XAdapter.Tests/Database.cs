@@ -63,14 +63,14 @@ public sealed class Database
         }
     }
 
-    /// <summary>Stores a root location with a warehouse in it, through their repositories.</summary>
-    public async Task<Warehouse> AddWarehouseAsync(Guid businessId, string name)
+    /// <summary>Stores a warehouse in the given location, or in a new root location, through their repositories.</summary>
+    public async Task<Warehouse> AddWarehouseAsync(Guid businessId, string name, LocationId? locationId = null)
     {
         using var scope = Scope();
         var locations = scope.ServiceProvider.GetRequiredService<ILocationRepository>();
-        var location = await locations.AddAsync(new AddLocationRequest { BusinessId = businessId, Name = name, Type = LocationType.Physical });
+        locationId ??= (await locations.AddAsync(new AddLocationRequest { BusinessId = businessId, Name = name, Type = LocationType.Physical })).Value!.Id;
         var warehouses = scope.ServiceProvider.GetRequiredService<IWarehouseRepository>();
-        var warehouse = new Warehouse { Id = WarehouseId.From(Ulid.NewUlid()), BusinessId = businessId, Name = name, LocationId = location.Value!.Id };
+        var warehouse = new Warehouse { Id = WarehouseId.From(Ulid.NewUlid()), BusinessId = businessId, Name = name, LocationId = locationId.Value };
         await warehouses.AddAsync(warehouse);
         await warehouses.SaveChangesAsync();
         return warehouse;

@@ -1,4 +1,3 @@
-using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
 using ProjectGimli.Inventory.Items.Data;
 using ProjectGimli.Inventory.Items.Entities;
 using ProjectGimli.XAdapter.Inventory.Items.Dtos;
@@ -44,8 +43,8 @@ public class StorableItemTests(Database database)
         await StoreAsync([held, empty], [inMain, inBack]);
 
         using var scope = database.Scope();
-        var answer = (await scope.ServiceProvider.GetRequiredService<IStorableItemRepository>().GetAsync(new GetStorableItemsQuery()))
-            .Where(x => x.BusinessId == businessId).ToDictionary(x => x.Id);
+        var answer = (await scope.ServiceProvider.GetRequiredService<IStorableItemRepository>().GetAsync(new GetStorableItemsQuery { BusinessId = businessId }))
+            .ToDictionary(x => x.Id);
 
         Assert.Equal(2, answer.Count);
         Assert.Equal((held.ItemId, held.CombinationId, "Bolt"), (answer[held.Id].ItemId, answer[held.Id].CombinationId, answer[held.Id].Name));
@@ -57,10 +56,11 @@ public class StorableItemTests(Database database)
     }
 
     [Fact]
-    public async Task GetFiltered_keeps_the_items_each_filter_names()
+    public async Task GetAsync_keeps_the_items_each_filter_names_with_their_amounts_as_stored()
     {
         var (businessA, businessB) = (Guid.NewGuid(), Guid.NewGuid());
         var (first, second) = (await database.AddWarehouseAsync(businessA, "First"), await database.AddWarehouseAsync(businessA, "Second"));
+        var beside = await database.AddWarehouseAsync(businessA, "Beside", first.LocationId);
         var (itemX, itemY) = (ItemId.From(Ulid.NewUlid()), ItemId.From(Ulid.NewUlid()));
         var start = DateTimeOffset.UtcNow.AddDays(-1);
         var i1 = Item(businessA, itemX, start.AddSeconds(1));
@@ -69,11 +69,11 @@ public class StorableItemTests(Database database)
         var i3 = Item(businessA, itemX, start.AddSeconds(3));
         i3.DeletedAt = DateTimeOffset.UtcNow;
         var i4 = Item(businessB, itemY, start.AddSeconds(4));
-        await StoreAsync([i1, i2, i3, i4], [QuantityOf(i1, first, 1), QuantityOf(i2, second, 1)]);
+        Quantity[] stored = [QuantityOf(i1, first, 12), QuantityOf(i1, beside, 3.5m), QuantityOf(i2, second, 1)];
+        await StoreAsync([i1, i2, i3, i4], stored);
 
         using var scope = database.Scope();
-        var queryable = scope.ServiceProvider.GetRequiredService<IStorableItemRepository>().GetQueryable();
-        var context = scope.ServiceProvider.GetRequiredService<XDbContext>();
+        var repository = scope.ServiceProvider.GetRequiredService<IStorableItemRepository>();
         StorableItem[] ours = [i1, i2, i3, i4];
         var cases = new (GetStorableItemsQuery Query, StorableItem[] Kept)[]
         {
@@ -86,6 +86,7 @@ public class StorableItemTests(Database database)
             (new() { IdLte = i2.Id, IsDeleted = null }, [i1, i2]),
             (new() { IdLt = i2.Id, IsDeleted = null }, [i1]),
             (new() { WarehouseId = first.Id }, [i1]),
+            (new() { LocationId = first.LocationId }, [i1]),
             (new() { LocationId = second.LocationId }, [i2]),
             (new(), [i1, i2, i4]),
             (new() { IsDeleted = true }, [i3]),
@@ -93,8 +94,12 @@ public class StorableItemTests(Database database)
         };
         foreach (var (query, kept) in cases)
         {
-            var ids = await query.GetFiltered(queryable, context).Select(x => x.Id).ToArrayAsync();
-            Assert.Equal(kept.Select(x => x.Id), ours.Select(x => x.Id).Where(ids.Contains));
+            var answer = await repository.GetAsync(query);
+            Assert.Equal(kept.Select(x => x.Id), ours.Select(x => x.Id).Where(answer.Select(x => x.Id).Contains));
+            foreach (var item in answer.Where(x => ours.Any(y => y.Id == x.Id)))
+                Assert.Equal(
+                    stored.Where(x => x.StorableItemId == item.Id).Select(x => (x.WarehouseId, x.Amount)).OrderBy(x => x.Amount),
+                    item.Quantities.Select(x => (x.WarehouseId, x.Amount)).OrderBy(x => x.Amount));
         }
     }
 

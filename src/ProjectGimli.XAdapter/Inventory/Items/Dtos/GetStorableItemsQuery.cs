@@ -49,7 +49,7 @@ public class GetStorableItemsQuery : GetQuery<StorableItem>, IGetStorableItemsQu
                                                 (x, _) => x),
                             x => x.Id,
                             x => x.StorableItemId,
-                            (x, y) => x);
+                            (x, y) => x).Distinct();
         }
 
         if (IsDeleted.HasValue)

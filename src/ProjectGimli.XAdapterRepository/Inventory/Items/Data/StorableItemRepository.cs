@@ -16,7 +16,7 @@ public class StorableItemRepository(XDbContext xDbContext)
         CancellationToken cancellationToken
     )
     {
-        var queryResult = await base.GetQueryable()
+        var queryResult = await query.GetFiltered(base.GetQueryable(), XDbContext)
             .SelectMany(x => x.Quantities.DefaultIfEmpty(), (x, Quantity) => new
             {
                 x.ItemId,
