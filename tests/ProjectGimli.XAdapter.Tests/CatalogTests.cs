@@ -1,4 +1,6 @@
+using Melrinix.X.Common.Infrastructure.EFCoreAdapter;
 using ProjectGimli.Catalog.Items.Data;
+using ProjectGimli.Catalog.Items.Dtos;
 using ProjectGimli.Catalog.Items.Entities;
 using ProjectGimli.Catalog.Offers.Data;
 using ProjectGimli.Catalog.Offers.Entities;
@@ -33,26 +35,36 @@ public class CatalogTests(Database database)
         BusinessId = _businessId, DiscountId = discount.Id, Name = type, Type = type, DecimalValue = 3, StrValue = "x",
     };
 
+    private sealed class ByBusiness(Guid businessId) : IGetCatalogItemsQuery
+    {
+        public IQueryable<CatalogItem> GetFiltered(IQueryable<CatalogItem> queryable, XDbContext dbContext)
+            => queryable.Where(x => x.BusinessId == businessId);
+    }
+
     [Fact]
     public async Task GetAsync_answers_each_item_with_its_prices_each_price_with_its_discounts_and_conditions()
     {
         var item = Item("Tea");
         (item.CombinationId, item.Description, item.Images) = (CombinationId.From(Ulid.NewUlid()), "Black", ["a.png", "b.png"]);
         var bare = Item("Cup");
+        var elsewhere = Item("Tea");
+        elsewhere.BusinessId = Guid.NewGuid();
         var (retail, wholesale) = (PriceOf(item, "Retail", 5), PriceOf(item, "Wholesale", 4));
         var discount = DiscountOf(wholesale);
         var conditions = new[] { ConditionOf(discount, "Code"), ConditionOf(discount, "MinQuantity") };
         using (var scope = database.Scope())
         {
-            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, bare);
+            await Database.AddAsync(scope.ServiceProvider.GetRequiredService<ICatalogItemRepository>(), item, bare, elsewhere);
             await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IPriceRepository>(), retail, wholesale);
             await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountRepository>(), discount);
             await Database.AddAsync(scope.ServiceProvider.GetRequiredService<IDiscountConditionRepository>(), conditions);
         }
 
         using var reader = database.Scope();
-        var answer = (await reader.ServiceProvider.GetRequiredService<ICatalogItemRepository>().GetAsync(new object()))
-            .Where(x => x.BusinessId == _businessId).ToDictionary(x => x.Id);
+        var answer = (await reader.ServiceProvider.GetRequiredService<ICatalogItemRepository>().GetAsync(new ByBusiness(_businessId)))
+            .ToDictionary(x => x.Id);
+
+        Assert.Equal(2, answer.Count);
 
         var tea = answer[item.Id];
         Assert.Equal((item.ItemId, item.CombinationId, "Tea", "Black"), (tea.ItemId, tea.CombinationId, tea.Name, tea.Description));

@@ -11,7 +11,7 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
     async Task<CatalogItemResponse[]> ICatalogItemRepository.GetAsync<TQuery>(TQuery query,
                                                                                CancellationToken cancellationToken)
     {
-        var q = base.GetQueryable()
+        var q = query.GetFiltered(base.GetQueryable(), XDbContext)
                                 .Include(x => x.Prices)
                                 .ThenInclude(p => p.Discounts)
                                 .ThenInclude(dd => dd.Conditions)

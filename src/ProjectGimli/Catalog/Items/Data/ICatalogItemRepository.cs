@@ -6,5 +6,6 @@ namespace ProjectGimli.Catalog.Items.Data;
 
 public interface ICatalogItemRepository : ICRUDRepository<CatalogItem>
 {
-    Task<CatalogItemResponse[]> GetAsync<TQuery>(TQuery query, CancellationToken cancellationToken = default);
+    Task<CatalogItemResponse[]> GetAsync<TQuery>(TQuery query, CancellationToken cancellationToken = default)
+        where TQuery : IGetCatalogItemsQuery;
 }
