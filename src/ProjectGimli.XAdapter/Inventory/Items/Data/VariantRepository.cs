@@ -32,7 +32,7 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
         public async Task<VariantResponse[]> GetAsync(ItemId itemId, CancellationToken cancellationToken = default)
         {
             var items = await XDbContext.Set<Variant>().Join(XDbContext.Set<VariantOption>(), variant => variant.Id, option => option.VariantId, (variant, option) => new { variant, option })
-                                                 .SelectMany(x => XDbContext.Set<Combination>(), (prevResult, combination) => new { Variant = prevResult.variant, VariantOptions = prevResult.option, Combination = combination })
+                                                 .SelectMany(x => XDbContext.Set<Combination>().Where(c => c.ItemId == x.variant.ItemId), (prevResult, combination) => new { Variant = prevResult.variant, VariantOptions = prevResult.option, Combination = combination })
                                                  .Where(x => x.Variant.ItemId == itemId)
                                                  .ToArrayAsync(cancellationToken);
 
@@ -70,7 +70,7 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
         async Task<VariantResponse> IVariantRepository.FindAsync(VariantId id, CancellationToken cancellationToken)
         {
             var items = await XDbContext.Set<Variant>().Join(XDbContext.Set<VariantOption>(), variant => variant.Id, option => option.VariantId, (variant, option) => new { variant, option })
-                                                 .SelectMany(x => XDbContext.Set<Combination>(), (prevResult, combination) => new { Variant = prevResult.variant, VariantOptions = prevResult.option, Combination = combination })
+                                                 .SelectMany(x => XDbContext.Set<Combination>().Where(c => c.ItemId == x.variant.ItemId), (prevResult, combination) => new { Variant = prevResult.variant, VariantOptions = prevResult.option, Combination = combination })
                                                  .Where(x => x.Variant.Id == id)
                                                  .ToArrayAsync(cancellationToken);
 
