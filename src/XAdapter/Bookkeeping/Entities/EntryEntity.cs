@@ -54,6 +54,11 @@ public class EntryEntity : GuidEntity
             .WithId(Id)
             .WithBusinessId(BusinessId)
             .WithCreatedAt(CreatedAt)
+            .WithQuantity(new ItemQuantityBuilder()
+                .WithAmount(Amount)
+                .WithPrincipleId(PrincipleId)
+                .WithWarehouseId(WarehouseId)
+                .Build())
             .WithTimestamp(Timestamp)
             .Build();
     }

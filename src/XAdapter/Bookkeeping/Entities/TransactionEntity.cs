@@ -44,6 +44,7 @@ public class TransactionEntity : GuidEntity
         var transaction = new TransactionBuilder()
             .WithId(Id)
             .WithBusinessId(BusinessId)
+            .WithCreatedAt(CreatedAt)
             .WithTimestamp(Timestamp)
             .WithNote(Note ?? "")
             .Build();
