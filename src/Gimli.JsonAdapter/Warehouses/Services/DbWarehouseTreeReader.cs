@@ -123,7 +123,8 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
         protected virtual ILocationBuilder FillChildren(
             ILocationBuilder builder,
             IEnumerable<LocationEntity> locations,
-            IEnumerable<WarehouseEntity> warehouseEntities)
+            IEnumerable<WarehouseEntity> warehouseEntities,
+            IEnumerable<LocationEntity> allLocations)
         {
             foreach (var location in locations)
             {
@@ -144,8 +145,8 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
 
                 builder = builder.WithChildLocation(FillChildren(
                     newBuilder,
-                    locations.Where(x => x.ParentId != null && x.ParentId == location.Id),
-                    warehouseEntities)
+                    allLocations.Where(x => x.ParentId != null && x.ParentId == location.Id),
+                    warehouseEntities, allLocations)
                     .Build());
             }
 
@@ -173,7 +174,7 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
             }
 
             return FillChildren(builder, locations.Where(x => x.ParentId != null && x.ParentId == entity.Id),
-                warehouseEntities);
+                warehouseEntities, locations);
         }
     }
 }
