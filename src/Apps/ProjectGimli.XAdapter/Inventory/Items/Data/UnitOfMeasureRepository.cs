@@ -11,13 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using System.Threading;
-using System.Threading.Tasks;
-
-using ProjectGimli.Traits.UnitOfMeasures.Entities;
-
-
-
 namespace ProjectGimli.Inventory.Items.Data;
 
 public class UnitOfMeasureRepository : CRUDRepository<UnitOfMeasure>, IUnitOfMeasureRepository
