@@ -4,6 +4,7 @@ using Melrinix.X.Common.Infrastructure.EFCoreAdapter.Repositories;
 using ProjectGimli.Catalog.Items.Data;
 using ProjectGimli.Catalog.Items.Dtos;
 using ProjectGimli.Catalog.Items.Entities;
+using ProjectGimli.Catalog.Pricing.Dtos;
 namespace ProjectGimli.XAdapter.Catalog.Items.Data;
 public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<CatalogItem>(xDbContext),
                                                             ICatalogItemRepository
@@ -46,7 +47,7 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
             Prices = x.Where(x => x.Price != null)
                            .Where(y => y.Price.CatalogItemId == x.First().Item.Id)
                            .DistinctBy(y => y.Price.Id)
-                           .Select(y => new ProjectGimli.Catalog.Pricing.Dtos.PriceResponse
+                           .Select(y => new PriceResponse
                            {
                                BusinessId = y.Price.BusinessId,
                                CatalogItemId = y.Price.CatalogItemId,
@@ -58,7 +59,7 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
                                Discounts = x.Where(x => x.Discount != null)
                                            .Where(x => x.Discount.PriceId == y.Price.Id)
                                            .DistinctBy(by => by.Discount.Id)
-                                           .Select(by => new ProjectGimli.Catalog.Pricing.Dtos.DiscountResponse
+                                           .Select(by => new DiscountResponse
                                            {
                                                Id = by.Discount.Id,
                                                Name = by.Discount.Name,
@@ -70,7 +71,7 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
                                                StartsAt = by.Discount.StartsAt,
                                                Conditions = x.Where(x => x.DiscountCondition != null)
                                                              .Where(v => v.DiscountCondition.DiscountId == by.Discount.Id)
-                                                             .Select(z => new ProjectGimli.Catalog.Pricing.Dtos.DiscountConditionResponse
+                                                             .Select(z => new DiscountConditionResponse
                                                              {
                                                                  Id = z.DiscountCondition.Id,
                                                                  DiscountId = z.DiscountCondition.DiscountId,

@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using ProjectGimli.Catalog.Items.Entities;
@@ -14,8 +15,8 @@ public class CatalogItemConfig : IEntityTypeConfiguration<CatalogItem>
         PropertyNamingPolicy = JsonNamingPolicy.CamelCase
     };
 
-    private static readonly System.Linq.Expressions.Expression<System.Func<ProjectGimli.Common.CombinationId?, string?>> CombinationIdToString = x => x == null ? null : x.ToString();
-    private static readonly System.Linq.Expressions.Expression<System.Func<string?, ProjectGimli.Common.CombinationId?>> StringToCombinationId = x => x == null ? null : ProjectGimli.Common.CombinationId.From(Ulid.Parse(x));
+    private static readonly Expression<Func<CombinationId?, string?>> CombinationIdToString = x => x == null ? null : x.ToString();
+    private static readonly Expression<Func<string?, CombinationId?>> StringToCombinationId = x => x == null ? null : CombinationId.From(Ulid.Parse(x));
  
     public void Configure(EntityTypeBuilder<CatalogItem> builder)
     {

@@ -20,6 +20,6 @@ public class DiscountConditionConfig : IEntityTypeConfiguration<DiscountConditio
 		builder.HasOne(x => x.Discount)
 			.WithMany(x => x.Conditions)
 			.HasForeignKey(x => x.DiscountId)
-			.OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Restrict);
+			.OnDelete(DeleteBehavior.Restrict);
 	}
 }

@@ -22,6 +22,6 @@ public class DiscountConfig : IEntityTypeConfiguration<Discount>
 		builder.HasOne(x => x.Price)
 			.WithMany(x => x.Discounts)
 			.HasForeignKey(x => x.PriceId)
-			.OnDelete(Microsoft.EntityFrameworkCore.DeleteBehavior.Restrict);
+			.OnDelete(DeleteBehavior.Restrict);
 	}
 }
