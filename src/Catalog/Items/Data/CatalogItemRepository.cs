@@ -15,17 +15,17 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
         var q = query.GetFiltered(base.GetQueryable(), XDbContext)
                                 .Include(x => x.Prices)
                                 .ThenInclude(p => p.Discounts)
-                                .ThenInclude(dd => dd.Conditions)
+                                .ThenInclude(d => d.Conditions)
                                 .SelectMany(x => x.Prices.DefaultIfEmpty(), (ci, p) => new
                                 {
                                     Item = ci,
                                     Price = p,
                                 })
-                                .SelectMany(x => x.Price.Discounts.DefaultIfEmpty(), (x, dp) => new
+                                .SelectMany(x => x.Price.Discounts.DefaultIfEmpty(), (x, d) => new
                                 {
                                     x.Item,
                                     x.Price,
-                                    Discount = dp,
+                                    Discount = d,
                                 })
                                 .SelectMany(x => x.Discount.Conditions.DefaultIfEmpty(), (x, v) => new
                                 {
@@ -35,7 +35,7 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
                                     DiscountCondition = v
                                 });
         var rows = await q.ToArrayAsync(cancellationToken);
-        var q1 = rows.GroupBy(x => x.Item.Id).Select(x => new CatalogItemResponse
+        return rows.GroupBy(x => x.Item.Id).Select(x => new CatalogItemResponse
         {
             BusinessId = x.First().Item.BusinessId,
             CombinationId = x.First().Item.CombinationId,
@@ -58,19 +58,19 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
                                Currency = y.Price.Currency,
                                Discounts = x.Where(x => x.Discount != null)
                                            .Where(x => x.Discount.PriceId == y.Price.Id)
-                                           .DistinctBy(by => by.Discount.Id)
-                                           .Select(by => new DiscountResponse
+                                           .DistinctBy(d => d.Discount.Id)
+                                           .Select(d => new DiscountResponse
                                            {
-                                               Id = by.Discount.Id,
-                                               Name = by.Discount.Name,
-                                               PriceId = by.Discount.PriceId,
-                                               Value = by.Discount.Value,
-                                               BusinessId = by.Discount.BusinessId,
-                                               EndsAt = by.Discount.EndsAt,
-                                               Percentage = by.Discount.Percentage,
-                                               StartsAt = by.Discount.StartsAt,
+                                               Id = d.Discount.Id,
+                                               Name = d.Discount.Name,
+                                               PriceId = d.Discount.PriceId,
+                                               Value = d.Discount.Value,
+                                               BusinessId = d.Discount.BusinessId,
+                                               EndsAt = d.Discount.EndsAt,
+                                               Percentage = d.Discount.Percentage,
+                                               StartsAt = d.Discount.StartsAt,
                                                Conditions = x.Where(x => x.DiscountCondition != null)
-                                                             .Where(v => v.DiscountCondition.DiscountId == by.Discount.Id)
+                                                             .Where(v => v.DiscountCondition.DiscountId == d.Discount.Id)
                                                              .Select(z => new DiscountConditionResponse
                                                              {
                                                                  Id = z.DiscountCondition.Id,
@@ -87,6 +87,5 @@ public class CatalogItemRepository(XDbContext xDbContext) : CRUDRepository<Catal
                            })
                            .ToArray()
         }).ToArray();
-        return q1;
     }
 }
