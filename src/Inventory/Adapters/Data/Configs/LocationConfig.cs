@@ -9,12 +9,12 @@ namespace ProjectGimli.XAdapter.Inventory.Warehouses.Data.Configs;
 
 public class LocationConfig :IEntityTypeConfiguration<Location>
 {
-    static readonly ParameterExpression arg = Expression.Parameter(type: typeof(string), name: "x");
+    static readonly ParameterExpression stringParameter = Expression.Parameter(type: typeof(string), name: "x");
 
    static readonly Expression<Func<string?, LocationId?>> NullableLocationId =
             Expression.Lambda<Func<string?, LocationId?>>(
                 body: Expression.Condition(
-                    test: Expression.Equal(arg, Expression.Constant(null, typeof(string))),
+                    test: Expression.Equal(stringParameter, Expression.Constant(null, typeof(string))),
                     ifTrue: Expression.Constant(null, typeof(LocationId?)),
                     ifFalse: Expression.Convert(
                         Expression.Call(
@@ -25,19 +25,19 @@ public class LocationConfig :IEntityTypeConfiguration<Location>
                                 type: typeof(Ulid),
                                 methodName: "Parse",
                                 typeArguments: null,
-                                arg)),
+                                stringParameter)),
                         typeof(LocationId?))),
-                parameters: arg);
+                parameters: stringParameter);
 
 
-   static readonly ParameterExpression arg2 = Expression.Parameter(type: typeof(LocationId?), name: "x");
+   static readonly ParameterExpression locationIdParameter = Expression.Parameter(type: typeof(LocationId?), name: "x");
     static readonly Expression<Func<LocationId?, string?>> NullableString =
             Expression.Lambda<Func<LocationId?, string?>>(
                 body: Expression.Condition(
-                    test: Expression.Equal(arg2, Expression.Constant(null, typeof(LocationId?))),
+                    test: Expression.Equal(locationIdParameter, Expression.Constant(null, typeof(LocationId?))),
                     ifTrue: Expression.Constant(null, typeof(string)),
-                    ifFalse: Expression.Call(arg2, typeof(object).GetMethod(nameof(object.ToString))!)),
-                parameters: arg2);
+                    ifFalse: Expression.Call(locationIdParameter, typeof(object).GetMethod(nameof(object.ToString))!)),
+                parameters: locationIdParameter);
 
     public void Configure(EntityTypeBuilder<Location> builder)
     {
