@@ -17,15 +17,15 @@ public class StorableItemRepository(XDbContext xDbContext)
     )
     {
         var queryResult = await query.GetFiltered(base.GetQueryable(), XDbContext)
-            .SelectMany(x => x.Quantities.DefaultIfEmpty(), (x, Quantity) => new
+            .SelectMany(x => x.Quantities.DefaultIfEmpty(), (x, quantity) => new
             {
                 x.ItemId,
                 x.CombinationId,
                 x.BusinessId,
                 x.Name,
                 x.Id,
-                Quantity,
-                Quantity!.Warehouse,
+                Quantity = quantity,
+                quantity!.Warehouse,
             })
             .ToArrayAsync(cancellationToken);
 
@@ -33,7 +33,7 @@ public class StorableItemRepository(XDbContext xDbContext)
             .Where(x => x.Warehouse != null)
             .GroupBy(y => y.Warehouse!.Id)
             .ToDictionary(y => y.Key, y => y.First().Warehouse!.Name);
-        var result = queryResult
+        return queryResult
             .GroupBy(x => x.Id)
             .Select(x => new StorableItemResponse
             {
@@ -53,7 +53,5 @@ public class StorableItemRepository(XDbContext xDbContext)
                     .ToArray(),
             })
             .ToArray();
-
-        return result;
     }
 }
