@@ -76,9 +76,7 @@ namespace ProjectGimli.XAdapter.Inventory.Warehouses.Data
                 builder = builder.WithLocation(location);
             }
 
-            var tree = builder.Build();
-
-            return tree;
+            return builder.Build();
         }
 
         public virtual async Task PutAsync(LocationTree tree, CancellationToken cancellationToken = default)
