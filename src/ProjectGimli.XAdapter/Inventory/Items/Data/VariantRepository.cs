@@ -36,14 +36,14 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
                                                  .Where(x => x.Variant.ItemId == itemId)
                                                  .ToArrayAsync(cancellationToken);
 
-            var response = items.GroupBy(x => x.Variant.Id)
+            return items.GroupBy(x => x.Variant.Id)
                                 .Select(x => new VariantResponse
                                           {
                                               Id = x.Key,
                                               Name = x.First().Variant.Name,
                                               Type = x.First().Variant.Type,
                                               ItemId = x.First().Variant.ItemId,
-                                              Options = x.Select(x => x.VariantOptions).DistinctBy(by => by.Id)
+                                              Options = x.Select(x => x.VariantOptions).DistinctBy(x => x.Id)
                                                                           .Select(x => new VariantOptionResponse { Id = x.Id, ItemId = x.ItemId, Label = x.Label, Value = x.Value, VariantId = x.VariantId })
                                                                           .ToArray(),
                                               Combinations = x.Select(x => x.Combination).DistinctBy(x => x.Id)
@@ -51,8 +51,6 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
                                                                                 .ToArray()
                                           })
                                 .ToArray();
-
-            return response;
         }
 
         public Task<Dictionary<ItemId, VariantResponse[]>> GetAsync(IEnumerable<ItemId> itemIds, CancellationToken cancellationToken = default)
@@ -79,7 +77,7 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
 
             var variant = items.First().Variant;
 
-            var response = new VariantResponse
+            return new VariantResponse
             {
                 Id = variant.Id,
                 Name = variant.Name,
@@ -92,8 +90,6 @@ namespace ProjectGimli.XAdapter.Inventory.Items.Data
                                                               .Select(x => new CombinationResponse { Id = x.Id, ItemId = x.ItemId, VariantOptionIds = x.VariantOptionIds })
                                                               .ToArray()
             };
-
-            return response;
         }
     }
 }
