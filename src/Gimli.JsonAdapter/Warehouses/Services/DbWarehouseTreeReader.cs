@@ -72,7 +72,7 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
             IEnumerable<WarehouseEntity> warehouses)
         {
             var virtualLocations = new List<LocationEntity>();
-            var partnerLocation = new List<LocationEntity>();
+            var partnerLocations = new List<LocationEntity>();
             var physicalLocations = new List<LocationEntity>();
             foreach (var location in locations)
             {
@@ -85,7 +85,7 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
                             break;
 
                         case LocationType.Partner:
-                            partnerLocation.Add(location);
+                            partnerLocations.Add(location);
                             break;
 
                         case LocationType.Physical:
@@ -105,7 +105,7 @@ namespace ProjectGimli.XAdapter.Warehouses.Services
                     FillChildren(virtualLocation, locations, warehouses).Build());
             }
 
-            foreach (var partnerLocationEntity in partnerLocation)
+            foreach (var partnerLocationEntity in partnerLocations)
             {
                 treeBuilder.WithPartnerLocation(
                     FillChildren(partnerLocationEntity, locations, warehouses).Build());
