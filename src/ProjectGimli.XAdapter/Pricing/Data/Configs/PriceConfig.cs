@@ -2,7 +2,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using ProjectGimli.Catalog.Items.Entities;
 using ProjectGimli.Catalog.Pricing.Entities;
-using System.Xml.XPath;
 
 namespace ProjectGimli.XAdapter.Pricing.Data.Configs
 {
