@@ -24,7 +24,7 @@ public class StorableItemConfig : IEntityTypeConfiguration<StorableItem>
             .HasMaxLength(26)
             .HasConversion(
                 x => x == null ? null : x.ToString(),
-                x => x == null ? null : (CombinationId?)CombinationId.From(Ulid.Parse(x))
+                x => x == null ? null : CombinationId.From(Ulid.Parse(x))
             );
 
         builder.HasIndex(x => x.BusinessId);
